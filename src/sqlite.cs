@@ -69,9 +69,6 @@ namespace wJangbu
 		/// <returns>쿼리에 대한 결과값을 DataSet형태로 반환.</returns>
 		public DataSet FillData(string strCmd)
 		{
-			// Every backslash is stripped from the query text before it runs, including any inside
-			// quoted values.
-			strCmd = strCmd.Replace(@"\", "");
 			DataSet ds = new DataSet();
 			SQLiteDataAdapter da = new SQLiteDataAdapter(strCmd, con);
 			da.Fill(ds);
