@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 
 namespace wJangbu
 {
@@ -10,15 +9,14 @@ namespace wJangbu
 		{
 			sqlite db = new sqlite();
 			db.Open();
-			db.ExecuteNonQuery("insert into jangbu (gu, list1, inmoney, outmoney) values ('in', 'salary', 3000, 0)");
-			db.ExecuteNonQuery("insert into jangbu (gu, list1, inmoney, outmoney) values ('out', 'food', 0, 120)");
+			db.ExecuteNonQuery("insert into jangbu (gu, list1, inmoney, outmoney) values ('in', 'salary', 3000, 0), ('out', 'food', 0, 120)");
 			Console.WriteLine("balance: " + db.MyExecuteScalar("select sum(inmoney - outmoney) from jangbu"));
 			foreach (DataRow row in db.FillData("select idx, gu, list1, inmoney, outmoney from jangbu").Tables[0].Rows)
 			{
 				Console.WriteLine(string.Join(" | ", row.ItemArray));
 			}
 			int count = 0;
-			using (SQLiteDataReader reader = db.ExecuteReader("select idx from jangbu"))
+			using (var reader = db.ExecuteReader("select idx from jangbu"))
 			{
 				while (reader.Read())
 				{

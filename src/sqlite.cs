@@ -26,8 +26,8 @@ namespace wJangbu
 			{
 				string sql = "create table jangbu (idx integer primary key AUTOINCREMENT, gu varchar(255), list1 varchar(255)," +
 					" list2 varchar(255), list3 varchar(255), ymd datetime, inmoney double, outmoney double, bigo varchar(255))";
-				cmd = new SQLiteCommand(sql, con);
-				cmd.ExecuteNonQuery();
+				using (cmd = new SQLiteCommand(sql, con))
+					cmd.ExecuteNonQuery();
 			}
 			catch { }
 		}
@@ -47,8 +47,8 @@ namespace wJangbu
 		/// <returns>해당 전송쿼리에 대한결과값 반환</returns>
 		public int ExecuteNonQuery(string strCmd)
 		{
-			cmd = new SQLiteCommand(strCmd, con);
-			return cmd.ExecuteNonQuery();
+			using (cmd = new SQLiteCommand(strCmd, con))
+				return cmd.ExecuteNonQuery();
 		}
 
 		/// <summary>
@@ -58,8 +58,8 @@ namespace wJangbu
 		/// <returns>해당 전송쿼리에 대한결과값 반환</returns>
 		public object MyExecuteScalar(string strCmd)
 		{
-			cmd = new SQLiteCommand(strCmd, con);
-			return cmd.ExecuteScalar();
+			using (cmd = new SQLiteCommand(strCmd, con))
+				return cmd.ExecuteScalar();
 		}
 
 		/// <summary>
@@ -70,8 +70,8 @@ namespace wJangbu
 		public DataSet FillData(string strCmd)
 		{
 			DataSet ds = new DataSet();
-			SQLiteDataAdapter da = new SQLiteDataAdapter(strCmd, con);
-			da.Fill(ds);
+			using (SQLiteDataAdapter da = new SQLiteDataAdapter(strCmd, con))
+				da.Fill(ds);
 			return ds;
 		}
 

@@ -77,8 +77,13 @@ namespace wJangbu
 		[Fact]
 		public void CommandsAfterCloseFail()
 		{
+			int open = Directory.GetFiles("/proc/self/fd").Length;
 			sqlite db = OpenFresh();
+			db.ExecuteNonQuery(Insert);
+			db.MyExecuteScalar("select 1");
+			db.FillData("select 1");
 			db.Close();
+			Assert.True(Directory.GetFiles("/proc/self/fd").Length <= open);
 			Assert.Throws<System.InvalidOperationException>(() => db.ExecuteNonQuery(Insert));
 		}
 
